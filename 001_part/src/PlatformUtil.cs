@@ -26,7 +26,7 @@ public class PlatformUtil
         return _instance;
     }
 
-    public void OnNativeShare(String _content, Texture2D _texture2D, string _path)
+    public void OnNativeShare(String _content, Texture2D _texture2D, string _path = null)
     {
         byte[] texturePng = _texture2D.EncodeToPNG();
         string savePath = Application.persistentDataPath + "/ZombieRush.png";

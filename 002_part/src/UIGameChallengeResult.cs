@@ -64,7 +64,9 @@ public class UIGameChallengeResult : BaseUIPage
             if (!canClick)
                 return;
             Singleton<SoundManage>.Instance.PlayMusic(SoundManage.GetToken);
-            SetToken(GameStaticDataManager.GetChallengeDataBaseIndex(Singletion<GameManager>.Instance.challengeIndex).Reward, false);
+            int reward = GameStaticDataManager.GetChallengeDataBaseIndex(Singletion<GameManager>.Instance.challengeIndex).Reward;
+            Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerToken", GameData.GameToken + reward);
+            SetToken(reward, false);
         });
         doubleBtn = transform.Find("Win/Button_WatchAdsGet").GetComponent<Button>();
         doubleBtn.onClick.AddListener(() =>

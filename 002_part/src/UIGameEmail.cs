@@ -40,7 +40,7 @@ public class UIGameEmail : BaseUIPage
             TestExtend.PlayAudio(receiveBtn);
             WWWForm form = new WWWForm();
             form.AddField("identity", GameData.ID);
-            DDOLSingleton<HttpTaskHelper>.Instance.Http("http://203.0.113.10:8080/web?cmd=center.receive", form, (_success, www) =>
+            DDOLSingleton<HttpTaskHelper>.Instance.Http(GameLogic.serverUrl + "?cmd=center.receive", form, (_success, www) =>
             {
                 if (!_success)
                     return;
@@ -67,6 +67,12 @@ public class UIGameEmail : BaseUIPage
     {
         tokenText.text = GameData.GameToken.ToString();
         SetMailInfo();
+    }
+
+    public override void Update()
+    {
+        base.Update();
+        UpdateToken();
     }
 
     private void SetMailInfo()

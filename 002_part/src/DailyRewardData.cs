@@ -1,0 +1,6 @@
+public class DailyRewardData
+{
+    public int ID;
+    public int ContinuousDay;
+    public int RewardNum;
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DynamicUISpriteManager
+{
+    private static DynamicUISpriteManager instance;
+
+    public static DynamicUISpriteManager Instance
+    {
+        get
+        {
+            if (instance == null)
+                instance = new DynamicUISpriteManager();
+            return instance;
+        }
+    }
+
+    private Dictionary<string, Sprite> spriteDic = new Dictionary<string, Sprite>();
+
+    // 皮肤 _skin 下名为 _name 的图片
+    public Sprite BaseNameAndTypeGetSprite(string _skin, string _name)
+    {
+        string path = string.Format("Skin/{0}/{1}", _skin, _name);
+        if (!spriteDic.ContainsKey(path))
+            spriteDic.Add(path, Resources.Load<Sprite>(path));
+        return spriteDic[path];
+    }
+}

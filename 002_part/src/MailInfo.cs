@@ -1,0 +1,5 @@
+public class MailInfo
+{
+    public int rewardCount;
+    public string des;
+}
