@@ -15,11 +15,17 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
-        EngineLoop.Clear();
-        typeof(Singletion<GameManager>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         GameLogic.serverUrl = "http://127.0.0.1:9/web";
         Console.SetOut(printed);
+        Restart();
+    }
+
+    // Unloads all that a boot made, as a new start of the app does; the prefs stay.
+    protected static void Restart()
+    {
+        EngineLoop.Clear();
+        typeof(Singletion<GameManager>).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
     }
 
     public void Dispose()
@@ -50,6 +56,16 @@ public abstract class GameTest : IDisposable
     protected static string Text<T>(string _path) where T : BaseUIPage => Find<T>(_path).GetComponent<Text>().text;
     protected static bool Active<T>(string _path) where T : BaseUIPage => Find<T>(_path).gameObject.activeSelf;
     protected static int Pref(string _key) => PlayerPrefs.GetInt(_key);
+
+    protected static T Show<T>() where T : BaseUIPage, new()
+    {
+        T page = UIManager.Instance.ShowPage<T>();
+        Frames(0);
+        return page;
+    }
+
+    // Answers as the phone would; only a test may answer a purchase as paid.
+    protected static void SendToGame(string _message) => GameObject.Find("GameSdkManager").SendMessage("SDKCallBack", _message);
 
     protected static void Tap<T>(string _path) where T : BaseUIPage
     {
