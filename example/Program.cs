@@ -63,30 +63,38 @@ public static class Program
         shownButtons.Clear();
         Transform root = GameObject.Find("UIRoot").transform;
         List<string> pages = new List<string>();
+        List<string> lines = new List<string>();
         for (int i = 0; i < root.childCount; i++)
         {
             if (root.GetChild(i).gameObject.activeSelf)
                 pages.Add(root.GetChild(i).name);
+            Print(root.GetChild(i), root.GetChild(i).name, lines);
         }
         Console.WriteLine("== screen: " + string.Join(", ", pages));
-        for (int i = 0; i < root.childCount; i++)
-            Print(root.GetChild(i), root.GetChild(i).name);
+        for (int i = 0, count; i < lines.Count; i += count)
+        {
+            for (count = 1; i + count < lines.Count && lines[i + count] == lines[i]; count++) { }
+            Console.WriteLine(lines[i] + (count > 1 ? " x" + count : string.Empty));
+        }
     }
 
-    private static void Print(Transform _transform, string _path)
+    private static void Print(Transform _transform, string _path, List<string> _lines)
     {
         if (!_transform.gameObject.activeSelf)
             return;
+        int printed = _lines.Count;
         if (_transform.TryGetComponent(out Text text) && text.enabled)
-            Console.WriteLine("  text   " + _path + ": " + text.text);
+            _lines.Add("  text   " + _path + ": " + text.text);
         if (_transform.TryGetComponent(out Image image) && (image.sprite != null || image.fillAmount < 1))
-            Console.WriteLine("  image  " + _path + ": " + image.sprite?.name + (image.fillAmount < 1 ? " filled " + image.fillAmount.ToString(CultureInfo.InvariantCulture) : string.Empty));
+            _lines.Add("  image  " + _path + ": " + image.sprite?.name + (image.fillAmount < 1 ? " filled " + image.fillAmount.ToString(CultureInfo.InvariantCulture) : string.Empty));
         if (_transform.TryGetComponent(out Button button))
         {
             shownButtons[_path] = button;
-            Console.WriteLine("  button " + _path + (button.enabled ? string.Empty : " (disabled)"));
+            _lines.Add("  button " + _path + (button.enabled ? string.Empty : " (disabled)"));
         }
+        if (_transform.childCount == 0 && _lines.Count == printed)
+            _lines.Add("  object " + _path);
         for (int i = 0; i < _transform.childCount; i++)
-            Print(_transform.GetChild(i), _path + "/" + _transform.GetChild(i).name);
+            Print(_transform.GetChild(i), _path + "/" + _transform.GetChild(i).name, _lines);
     }
 }
