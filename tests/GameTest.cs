@@ -15,10 +15,10 @@ public abstract class GameTest : IDisposable
 
     protected GameTest()
     {
+        Restart();
         Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         GameLogic.serverUrl = "http://127.0.0.1:9/web";
         Console.SetOut(printed);
-        Restart();
     }
 
     // Unloads all that a boot made, as a new start of the app does; the prefs stay.
