@@ -3,16 +3,9 @@ using UnityEngine;
 
 public class DynamicUISpriteManager
 {
-    private static DynamicUISpriteManager instance;
-
     public static DynamicUISpriteManager Instance
     {
-        get
-        {
-            if (instance == null)
-                instance = new DynamicUISpriteManager();
-            return instance;
-        }
+        get { return Singletion<DynamicUISpriteManager>.Instance; }
     }
 
     private Dictionary<string, Sprite> spriteDic = new Dictionary<string, Sprite>();

@@ -6,16 +6,9 @@ public enum GameStateEnum
 
 public class GameStateManager
 {
-    private static GameStateManager instance;
-
     public static GameStateManager Instance
     {
-        get
-        {
-            if (instance == null)
-                instance = new GameStateManager();
-            return instance;
-        }
+        get { return Singletion<GameStateManager>.Instance; }
     }
 
     public void EnterNextState(GameStateEnum _state)
