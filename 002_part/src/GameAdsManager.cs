@@ -30,15 +30,15 @@ public class GameAdsManager
                 Singletion<GameManager>.Instance.nextFreeDate = DateTime.Now.AddSeconds(GameStaticData.FreeDiamondWaitSeconds);
                 break;
             case "DoubleDailyReward":
-                UIManager.Instance.GetPage<UIGameDailyReward>()?.DoubleDaily();
+                UIManager.Instance.GetPage<UIGameDailyReward>().DoubleDaily();
                 break;
             case "DoubleChallenge":
                 int reward = GameStaticDataManager.GetChallengeDataBaseIndex(Singletion<GameManager>.Instance.challengeIndex).Reward * 2;
                 Singleton<GamePlayerPrefsManager>.Instance.SaveData("PlayerToken", GameData.GameToken + reward);
-                UIManager.Instance.GetPage<UIGameChallengeResult>()?.SetToken(reward);
+                UIManager.Instance.GetPage<UIGameChallengeResult>().SetToken(reward);
                 break;
             case "ChallengeReviveReward":
-                UIManager.Instance.GetPage<UIGameChallengeResurrection>()?.ReviveCallback();
+                UIManager.Instance.GetPage<UIGameChallengeResurrection>().ReviveCallback();
                 break;
             case "LevelUp":
                 UIManager.Instance.ClosePage<UIGameLevelUp>();
