@@ -54,7 +54,7 @@ public class MailTest : GameTest
     }
 
     [Fact]
-    public void ReceiveCreditsTheMailsOnceAndAFailedPostChangesNothing()
+    public void ReceiveCreditsTheMailsOnceEvenTappedTwiceAndAFailedPostChangesNothing()
     {
         ServeMails();
         string server = GameLogic.serverUrl;
@@ -64,6 +64,7 @@ public class MailTest : GameTest
         Tap<UIGameEmail>("Button_Get");
         Assert.Equal((100, 2, 2), (Pref("PlayerToken"), Game.mailList.Count, Grid.childCount));
         GameLogic.serverUrl = server;
+        Find<UIGameEmail>("Button_Get").GetComponent<Button>().onClick.Invoke();
         Tap<UIGameEmail>("Button_Get");
         Assert.Equal((135, 0, 0), (Pref("PlayerToken"), Game.mailList.Count, Grid.childCount));
         Assert.True(Active<UIGameEmail>("Static_Image_Bg/Text_NoEmail"));

@@ -42,7 +42,7 @@ public class UIGameEmail : BaseUIPage
             form.AddField("identity", GameData.ID);
             DDOLSingleton<HttpTaskHelper>.Instance.Http(GameLogic.serverUrl + "?cmd=center.receive", form, (_success, www) =>
             {
-                if (!_success)
+                if (!_success || Singletion<GameManager>.Instance.mailList.Count == 0)
                     return;
                 int count = 0;
                 foreach (MailInfo mailInfo in Singletion<GameManager>.Instance.mailList)
