@@ -106,7 +106,6 @@ public class UIGameDailyReward : BaseUIPage
     {
         DateTime nextTime = DateTime.Today.AddDays(1).Date;
         TimeSpan timeSpan = nextTime - DateTime.Now;
-        double nums = timeSpan.TotalSeconds;
         refreshTimeText.text = string.Format("{0}:{1}:{2}", (int)timeSpan.TotalSeconds / 3600, (int)timeSpan.TotalSeconds % 3600 / 60, ((int)timeSpan.TotalSeconds % 60).ToString("00"));
     }
 

@@ -103,7 +103,6 @@ public class UIGameEmail : BaseUIPage
 
     public void SetToken(int _tokenCount)
     {
-        Vector3 preScale = Vector3.zero;
         for (int m = 0; m < 4; m++)
         {
             DiamondCtrl dc = Singletion<GameEntityManager>.Instance.CreateDiamond(tokenPos, transform.position);
@@ -143,8 +142,7 @@ public class UIGameEmail : BaseUIPage
                 Singletion<GameManager>.Instance.curToken = GameData.GameToken;
                 Singletion<GameManager>.Instance.isUpdateToken = false;
             }
-            float curCount = Singletion<GameManager>.Instance.curToken;
-            tokenText.text = Mathf.FloorToInt(curCount).ToString();
+            tokenText.text = Singletion<GameManager>.Instance.curToken.ToString();
         }
     }
 }

@@ -57,9 +57,9 @@ public class UIGameGemFactory : BaseUIPage
     {
         base.Start();
         debrisCountText.text = GameData.DebrisCount.ToString();
-        diamondCountText.text = Mathf.CeilToInt(GameData.DebrisCount / (float)1.25).ToString();
-        diamondText.text = Mathf.CeilToInt(GameData.DebrisCount / (float)1.25).ToString();
-        float sliderValue = GameData.DebrisCount / (float)200;
+        diamondCountText.text = Mathf.CeilToInt(GameData.DebrisCount / 1.25f).ToString();
+        diamondText.text = Mathf.CeilToInt(GameData.DebrisCount / 1.25f).ToString();
+        float sliderValue = GameData.DebrisCount / 200f;
         sliderValue = sliderValue >= 1 ? 1 : sliderValue;
         slider.fillAmount = sliderValue;
         TestExtend.SetActive(collectBtn, GameData.DebrisCount >= 100);

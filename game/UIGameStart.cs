@@ -260,8 +260,7 @@ public class UIGameStart : BaseUIPage
                 Singletion<GameManager>.Instance.isUpdateToken = false;
                 newSkin.SetActive(DetectionNewSkin());
             }
-            float tokenSlider = Singletion<GameManager>.Instance.curToken;
-            tokenText.text = Mathf.FloorToInt(tokenSlider).ToString();
+            tokenText.text = Singletion<GameManager>.Instance.curToken.ToString();
         }
     }
 
@@ -299,32 +298,28 @@ public class UIGameStart : BaseUIPage
 
     public bool DetectionFreeToken()
     {
-        bool result = false;
         if (GameData.ChallengeSuccessCount >= 18)
         {
             if (Singleton<GamePlayerPrefsManager>.Instance.GetIntData("ChallengeReceiveReward1") == 0 || Singleton<GamePlayerPrefsManager>.Instance.GetIntData("ChallengeReceiveReward2") == 0 || Singleton<GamePlayerPrefsManager>.Instance.GetIntData("ChallengeReceiveReward3") == 0)
             {
-                result = true;
-                return result;
+                return true;
             }
         }
         if (GameData.ChallengeSuccessCount >= 12)
         {
             if (Singleton<GamePlayerPrefsManager>.Instance.GetIntData("ChallengeReceiveReward1") == 0 || Singleton<GamePlayerPrefsManager>.Instance.GetIntData("ChallengeReceiveReward2") == 0 )
             {
-                result = true;
-                return result;
+                return true;
             }
         }
         if (GameData.ChallengeSuccessCount >= 6)
         {
             if (Singleton<GamePlayerPrefsManager>.Instance.GetIntData("ChallengeReceiveReward1") == 0)
             {
-                result = true;
-                return result;
+                return true;
             }
         }
-        return result;
+        return false;
     }
 
 

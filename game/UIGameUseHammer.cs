@@ -40,7 +40,7 @@ public class UIGameUseHammer : BaseUIPage
             UIManager.Instance.ClosePage(this);
         });
 
-        watchBtn = this.transform.Find("Panel/Button_WatchAds").GetComponent<Button>(); ;
+        watchBtn = this.transform.Find("Panel/Button_WatchAds").GetComponent<Button>();
         watchBtn.onClick.AddListener(delegate ()
         {
             TestExtend.PlayAudio(watchBtn);
