@@ -85,8 +85,8 @@ public class UIGameDailyReward : BaseUIPage
     {
         DetectionSignIn_Continuous();
         //已经签到完的全部显示已绿对勾
-        foreach (Transform dic in dayDic.Values)
-            TestExtend.SetActive(dic.Find("Static_Image"), false);
+        foreach (Transform day in dayDic.Values)
+            TestExtend.SetActive(day.Find("Static_Image"), false);
 
         for (int i = 1; i <= dailyDay; i++)
             TestExtend.SetActive(dayDic[i].Find("Static_Image"), true);
